@@ -458,6 +458,7 @@ public class scene3b2 : MonoBehaviour
 					clone.GetComponent<tk2dSprite>().SetSprite("icoontje0");			
 			}
 			
+			tegeltjeslijst.Add(clone);
 			tegeltjecount++;
 			aantaltegeltjes++;
 		}
