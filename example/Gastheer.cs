@@ -13,6 +13,8 @@ public class Gastheer
 
 	scene3b2 menu;
 
+	Blokjescript[] blokjes;
+
 	GameObject witscrollbolletje;
 
 	GameObject vinger;
@@ -45,6 +47,7 @@ public class Gastheer
 	public virtual void Voer(string[] w, TextReader invoer)
 	{
 		Func<int, float> getal = i => float.Parse(w[i], CultureInfo.InvariantCulture);
+		Func<Blokjescript> blokje = () => blokjes[(int)getal(2) * Globals.mapbreedte + (int)getal(1)];
 		switch (w.FirstOrDefault())
 		{
 			case null:
@@ -82,6 +85,22 @@ public class Gastheer
 			case "show":
 				Toon();
 				break;
+			case "map":
+				Map((int)getal(1), invoer);
+				break;
+			case "leeg":
+				blokje().nummer = 0;
+				blokje().SetBlokjeLeeg();
+				Toon();
+				break;
+			case "vergroot":
+				blokje().Vergroot();
+				Volg(60, () => string.Format(CultureInfo.InvariantCulture, "scale {0:0.###} z {1:0.##}", blokje().transform.localScale.x, blokje().transform.position.z));
+				break;
+			case "animeer":
+				blokje().Animeer(getal(3), getal(4));
+				Volg((int)((getal(3) + 1) * 60), () => "particles emitted " + blokje().particle.particleEmitter.particleCount);
+				break;
 			default:
 				uit.WriteLine("unknown command: " + w[0]);
 				break;
@@ -94,6 +113,10 @@ public class Gastheer
 		Time.deltaTime = frametijd;
 		Time.time += frametijd;
 		menu?.Update();
+		foreach (Blokjescript b in blokjes ?? new Blokjescript[0])
+		{
+			b.Update();
+		}
 		Input.muisNeer = false;
 		Input.muisOp = false;
 		Input.toetsen.Clear();
@@ -113,6 +136,55 @@ public class Gastheer
 			Object.Destroy(t.gameObject);
 		}
 		menu = null;
+		blokjes = null;
+	}
+
+	// Runs frames, printing the state whenever it changes, with the seconds since the start.
+	void Volg(int frames, Func<string> staat)
+	{
+		float begin = Time.time;
+		string vorige = staat();
+		for (int i = 0; i < frames; i++)
+		{
+			Frame();
+			if (staat() != vorige)
+			{
+				vorige = staat();
+				uit.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0:0.00} s: {1}", Time.time - begin, vorige));
+			}
+		}
+	}
+
+	// A puzzle's square map from n rows of n digits, 0 an empty cell: on each cell a block and its floor sprite,
+	// built and started as the puzzle scene does.
+	public virtual void Map(int n, TextReader invoer)
+	{
+		Ruim();
+		Globals.mapbreedte = n;
+		Globals.blokjew = 1;
+		Globals.spritesmap = new Component[n * n];
+		Globals.scriptsmap = blokjes = new Blokjescript[n * n];
+		string rij = "";
+		for (int i = 0; i < n * n; i++)
+		{
+			rij = i % n == 0 ? invoer.ReadLine() : rij;
+			float x = i % n - n / 2f + 0.5f;
+			float y = n / 2f - 0.5f - i / n;
+			Globals.spritesmap[i] = Sprite("vloer", x, y, 1).GetComponent<tk2dSprite>();
+			blokjes[i] = Maak("blokje", x, y, 0).AddComponent<Blokjescript>();
+			blokjes[i].nummer = rij[i % n] - '0';
+			blokjes[i].particle = Maak("particle", 0, 0, 0, blokjes[i].transform);
+			blokjes[i].particle.AddComponent<ParticleEmitter>();
+		}
+		foreach (Blokjescript b in blokjes)
+		{
+			b.Start();
+			b.Init();
+		}
+		foreach (Blokjescript b in blokjes.Where(b => b.nummer > 0))
+		{
+			b.SetSchaduwen();
+		}
 	}
 
 	GameObject Maak(string naam, float x, float y, float z, Transform ouder = null)
@@ -193,6 +265,15 @@ public class Gastheer
 
 	public virtual void Toon()
 	{
+		if (blokjes != null)
+		{
+			for (int y = 0; y < Globals.mapbreedte; y++)
+			{
+				uit.WriteLine(string.Join(" ", blokjes.Skip(y * Globals.mapbreedte).Take(Globals.mapbreedte)
+					.Select((b, x) => (b.nummer > 0 ? b.nummer.ToString() : ((tk2dSprite)Globals.spritesmap[y * Globals.mapbreedte + x]).spriteNaam).PadRight(10))).TrimEnd());
+			}
+			return;
+		}
 		Vector3 camera = Camera.main.transform.position;
 		uit.WriteLine(string.Format(CultureInfo.InvariantCulture, "page {0} of {1}, title {2}, camera x {3:0.##}, white dot x {4:0.##}, grey dots x {5}, finger {6}",
 			Globals.scherm + 1, Globals.aantalschermen, menu.puzzellabel.getoond, camera.x, witscrollbolletje.transform.localPosition.x,
