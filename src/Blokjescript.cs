@@ -256,14 +256,16 @@ public class Blokjescript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Resetting to the rest scale first stops an interrupted pulse from drifting. Moving z by -1
-	/// draws the tile in front during the pulse.
+	/// Resetting to the rest scale and a growing step first stops an interrupted pulse from
+	/// drifting. Moving z by -1 draws the tile in front during the pulse; a pulse still running
+	/// has moved it already.
 	/// </summary>
 	public virtual void Vergroot()
 	{
+		float z = vergroot ? transform.position.z : transform.position.z - 1;
 		vergroot = true;
 		transform.localScale = scale;
-		float z = transform.position.z - 1;
+		s = Mathf.Abs(s);
 		Vector3 positie = transform.position;
 		positie.z = z;
 		transform.position = positie;

@@ -240,7 +240,7 @@ public class scene3b2 : MonoBehaviour
 		touch=false;
 		
 		//afremmen na sljepen screen
-		if(dcamerax<-.2f || dcamerax>.2f)
+		if(scroll || dcamerax<-.2f || dcamerax>.2f)
 		{
 			// The snap speed follows the last frame's drag distance, with a minimum of 10, so a
 			// slow release still finishes the snap.

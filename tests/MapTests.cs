@@ -71,5 +71,16 @@ public class MapTests
 		Assert.InRange(schalen.Max(), 1.3f, 1.33f);
 		Assert.EndsWith("s: scale 1 z 0", uit.Last());
 		Assert.All(uit.SkipLast(1), r => Assert.EndsWith("z -1", r));
+
+		// Called again while the pulse shrinks: it grows anew and z goes back to 0 once.
+		Blokjescript blokje = Globals.scriptsmap[10];
+		blokje.Vergroot();
+		Speel("frames 15");
+		blokje.Vergroot();
+		Speel("frames 5");
+		Assert.True(blokje.transform.localScale.x > 1.1f);
+		Assert.Equal(-1f, blokje.transform.position.z);
+		Speel("frames 60");
+		Assert.Equal((1f, 0f), (blokje.transform.localScale.x, blokje.transform.position.z));
 	}
 }
