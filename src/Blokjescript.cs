@@ -24,18 +24,13 @@ public class Blokjescript : MonoBehaviour
 
 	private float animatiegrootte;
 
-	private float s;
+	private float groeisnelheid = 1.5f;
 
 	private bool vergroot;
 
 	private Vector3 scale;
 
-	public Blokjescript()
-	{
-		s = 1.5f;
-	}
-
-	public new virtual void Start()
+	public virtual void Start()
 	{
 		// Grid cell from world position: divide by tile width, then shift by half the map width so
 		// the map centre maps to the middle column. Y is negated so row 0 is at the top. Init,
@@ -45,11 +40,11 @@ public class Blokjescript : MonoBehaviour
 		scale = transform.localScale;
 	}
 
-	public new virtual void Update()
+	public virtual void Update()
 	{
 		// Fires once after the delay set by Animeer; startemit stops a second emit before animeer
 		// is cleared.
-		if (animeer && !(Time.time <= afteller) && startemit)
+		if (animeer && Time.time > afteller && startemit)
 		{
 			particle.particleEmitter.Emit((int)animatiegrootte);
 			startemit = false;
@@ -60,32 +55,27 @@ public class Blokjescript : MonoBehaviour
 		{
 			return;
 		}
-		float nieuweX = transform.localScale.x + Time.deltaTime * s;
 		Vector3 schaal = transform.localScale;
-		schaal.x = nieuweX;
-		transform.localScale = schaal;
-		float nieuweY = transform.localScale.y + Time.deltaTime * s;
-		schaal = transform.localScale;
-		schaal.y = nieuweY;
+		schaal.x += Time.deltaTime * groeisnelheid;
+		schaal.y += Time.deltaTime * groeisnelheid;
 		transform.localScale = schaal;
 		// When the shrinking scale drops back to the rest size, the pulse ends. The step is
 		// negated again so the next pulse starts growing, the exact scale is restored, and the z
 		// offset from Vergroot is undone.
-		if (transform.localScale.x <= scale.x * 1)
+		if (transform.localScale.x <= scale.x)
 		{
-			s = 0 - s;
+			groeisnelheid = -groeisnelheid;
 			transform.localScale = scale;
-			float z = transform.position.z + 1;
 			Vector3 positie = transform.position;
-			positie.z = z;
+			positie.z += 1;
 			transform.position = positie;
 			vergroot = false;
 		}
-		// At 1.3 times rest size the step flips sign and the tile starts shrinking. With s = 1.5
-		// per second, growth takes about 0.2 s when the rest scale is 1.
+		// At 1.3 times rest size the step flips sign and the tile starts shrinking. With a step
+		// of 1.5 per second, growth takes about 0.2 s when the rest scale is 1.
 		if (transform.localScale.x > scale.x * 1.3f)
 		{
-			s = 0 - s;
+			groeisnelheid = -groeisnelheid;
 		}
 	}
 
@@ -224,12 +214,12 @@ public class Blokjescript : MonoBehaviour
 	/// </summary>
 	public virtual int GetNummer(int x_map, int y_map)
 	{
-		int result = default(int);
+		int result;
 		if (x_map >= 0 && y_map >= 0 && x_map < Globals.mapbreedte && y_map < Globals.mapbreedte)
 		{
 			result = Globals.scriptsmap[y_map * Globals.mapbreedte + x_map].nummer;
 		}
-		if (!(x_map >= 0 && y_map >= 0 && x_map < Globals.mapbreedte && y_map < Globals.mapbreedte))
+		else
 		{
 			result = -1;
 		}
@@ -265,7 +255,7 @@ public class Blokjescript : MonoBehaviour
 		float z = vergroot ? transform.position.z : transform.position.z - 1;
 		vergroot = true;
 		transform.localScale = scale;
-		s = Mathf.Abs(s);
+		groeisnelheid = Mathf.Abs(groeisnelheid);
 		Vector3 positie = transform.position;
 		positie.z = z;
 		transform.position = positie;
