@@ -89,8 +89,6 @@ public class scene3b2 : MonoBehaviour
 	// Update is called once per frame
 	public virtual void Update () 
 	{
-		//knoppen
-		bool touchknoppb=true;
 		Vector3 pos2 = Camera.main.transform.position;
 		
 		if (introscroll)
@@ -165,7 +163,7 @@ public class scene3b2 : MonoBehaviour
 			
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			if (touchknop==touchknoppb)
+			if (touchknop)
 			{
 				// hit still holds the collider from the press, so the button pressed is the one
 				// that shrinks and is checked for "home".
@@ -220,9 +218,9 @@ public class scene3b2 : MonoBehaviour
 		{
 			audio.PlayOneShot(kliktegel);
 			
-			string test = ((tk2dTextMesh)hit.collider.transform.Find("Label").GetComponent(typeof(tk2dTextMesh))).text;
+			string tegelnummer = ((tk2dTextMesh)hit.collider.transform.Find("Label").GetComponent(typeof(tk2dTextMesh))).text;
 			// For example, label 5 on page 2 gives 4 + 72 = 76.
-			Globals.puzzelnummer = int.Parse(test) - 1;
+			Globals.puzzelnummer = int.Parse(tegelnummer) - 1;
 			
 			if (Globals.aantallevels>1)
 				Globals.puzzelnummer+=36*Globals.scherm;
@@ -258,9 +256,8 @@ public class scene3b2 : MonoBehaviour
 		if(dcamerax > Globals.blokjew)
 		{
 			//scroll
-			float x = witscrollbolletje.transform.position.x + afstand;
 			Vector3 pos = witscrollbolletje.transform.position;
-			pos.x = x;
+			pos.x += afstand;
 			witscrollbolletje.transform.position = pos;
 			
 			//switch
@@ -271,9 +268,8 @@ public class scene3b2 : MonoBehaviour
 			{
 				Globals.scherm--;
 				
-				float y = witscrollbolletje.transform.position.x - afstand;
 				Vector3 pos2 = witscrollbolletje.transform.position;
-				pos2.x = y;
+				pos2.x -= afstand;
 				witscrollbolletje.transform.position = pos2;
 			}
 		}
@@ -281,9 +277,8 @@ public class scene3b2 : MonoBehaviour
 		if(dcamerax < - bordwidth/4)
 		{
 			//scroll
-			float x = witscrollbolletje.transform.position.x - afstand;
 			Vector3 pos = witscrollbolletje.transform.position;
-			pos.x = x;
+			pos.x -= afstand;
 			witscrollbolletje.transform.position = pos;
 			
 			//switch
@@ -294,9 +289,8 @@ public class scene3b2 : MonoBehaviour
 			{
 				Globals.scherm++;
 				
-				float y = witscrollbolletje.transform.position.x + afstand;
 				Vector3 pos2 = witscrollbolletje.transform.position;
-				pos2.x = y;
+				pos2.x += afstand;
 				witscrollbolletje.transform.position = pos2;
 			}
 		}
@@ -340,20 +334,19 @@ public class scene3b2 : MonoBehaviour
 		// makes a partial block count, so the background covers the screen edge.
 		int rondx = (int)Mathf.Round((bordwidthx/Globals.blokjew + 0.5f));
 		int rondy = (int)Mathf.Round((bordwidthy/Globals.blokjew + 0.5f));
-		Globals.uimapbreedte = 6; // hoe breed de rand is rond je level in blokjes
-		int blokjes = rondx*2 + Globals.uimapbreedte;
-		int blokjes2 = rondy*2 + Globals.uimapbreedte;
+		int blokjesx = rondx*2 + Globals.uimapbreedte;
+		int blokjesy = rondy*2 + Globals.uimapbreedte;
 		int linkerwand = rondx;
 		int bovenrand = rondy; 
-		int rechterwand = blokjes - rondx - 1;
-		int onderrand = blokjes2 - rondy - 1;
+		int rechterwand = blokjesx - rondx - 1;
+		int onderrand = blokjesy - rondy - 1;
 		hoekpos.x = beginpos.x - rondx*Globals.blokjew; 
 		hoekpos.y = beginpos.y + rondy*Globals.blokjew; //de positie van de eerste plek in de map
 
 		
 		//muren
-		for (j = 0; j<blokjes2; j++)
-		for (i = 0; i<blokjes; i++)
+		for (j = 0; j<blokjesy; j++)
+		for (i = 0; i<blokjesx; i++)
 		{	
 			nieuwepositie = new Vector3(hoekpos.x + i*Globals.blokjew, hoekpos.y - j*Globals.blokjew, 10);
 			// Only cells outside the 6 by 6 board get a background block. The later checks
@@ -405,7 +398,7 @@ public class scene3b2 : MonoBehaviour
 		{
 			// The column is i%6, the row is (i%36)/6, and each page of 36 is shifted one board
 			// width to the right. For example, i=40 gives column 4, row 0 on page 1.
-			nieuwepositie = new Vector3(beginpos.x + (i%6)*Globals.blokjew + (i/36)*bordwidth, beginpos.y - ((i%36)/6)*Globals.blokjew, 16);
+			nieuwepositie = new Vector3(beginpos.x + (i%Globals.uimapbreedte)*Globals.blokjew + (i/36)*bordwidth, beginpos.y - ((i%36)/Globals.uimapbreedte)*Globals.blokjew, 16);
 			
 			if(Globals.lockedpack)
 			{
@@ -472,8 +465,8 @@ public class scene3b2 : MonoBehaviour
 		float balkondery = (-(bordwidth/2) *1.08f - balkonderhoogte);
 		Vector3 pos1 = balkonder.transform.position; pos1.y = balkondery; balkonder.transform.position = pos1;
 		
-		float balkbovenhoogte = (bordwidth/2) *1.08f + balkonderhoogte;
-		Vector3 pos2 = balkboven.transform.position; pos2.y = balkbovenhoogte; balkboven.transform.position = pos2;
+		float balkboveny = (bordwidth/2) *1.08f + balkonderhoogte;
+		Vector3 pos2 = balkboven.transform.position; pos2.y = balkboveny; balkboven.transform.position = pos2;
 		
 		//labels boven onder
 		float labelboven =  bordwidth/2 + Globals.blokjew/2;
@@ -512,10 +505,8 @@ public class scene3b2 : MonoBehaviour
 		witscrollbolletje.transform.parent = knoppen.transform;
 		
 		//vinger puzzel
-		float x = beginpos.x + (Globals.blokjew*.4f);
-		Vector3 pos5 = vinger.transform.position; pos5.x = x; vinger.transform.position = pos5;
-		float y3 = beginpos.y - (Globals.blokjew/2);
-		Vector3 pos6 = vinger.transform.position; pos6.y = y3; vinger.transform.position = pos6;
+		Vector3 pos5 = vinger.transform.position; pos5.x = beginpos.x + (Globals.blokjew*.4f); vinger.transform.position = pos5;
+		Vector3 pos6 = vinger.transform.position; pos6.y = beginpos.y - (Globals.blokjew/2); vinger.transform.position = pos6;
 		
 		
 		//camera positie
@@ -531,13 +522,11 @@ public class scene3b2 : MonoBehaviour
 		{
 			// The white dot was placed without the half-gap shift, so it is added here along with
 			// one gap per page.
-			float x2 = witscrollbolletje.transform.position.x + (afstand*Globals.scherm + afstand/2);
-		    Vector3 pos8 = witscrollbolletje.transform.position; pos8.x = x2; witscrollbolletje.transform.position = pos8;
+		    Vector3 pos8 = witscrollbolletje.transform.position; pos8.x += afstand*Globals.scherm + afstand/2; witscrollbolletje.transform.position = pos8;
 		}
 		else //oneven
 		{
-			float x2 = witscrollbolletje.transform.position.x + afstand*Globals.scherm;
-		    Vector3 pos8 = witscrollbolletje.transform.position; pos8.x = x2; witscrollbolletje.transform.position = pos8;
+		    Vector3 pos8 = witscrollbolletje.transform.position; pos8.x += afstand*Globals.scherm; witscrollbolletje.transform.position = pos8;
 		}
 		
 		//labels boven
