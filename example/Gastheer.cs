@@ -32,10 +32,10 @@ public class Gastheer
 		string regel;
 		while ((regel = invoer.ReadLine()) != null)
 		{
-			string[] w = regel.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			string[] woorden = regel.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			try
 			{
-				Voer(w, invoer);
+				Voer(woorden, invoer);
 			}
 			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException)
 			{
@@ -44,11 +44,11 @@ public class Gastheer
 		}
 	}
 
-	public virtual void Voer(string[] w, TextReader invoer)
+	public virtual void Voer(string[] woorden, TextReader invoer)
 	{
-		Func<int, float> getal = i => float.Parse(w[i], CultureInfo.InvariantCulture);
+		Func<int, float> getal = i => float.Parse(woorden[i], CultureInfo.InvariantCulture);
 		Func<Blokjescript> blokje = () => blokjes[(int)getal(2) * Globals.mapbreedte + (int)getal(1)];
-		switch (w.FirstOrDefault())
+		switch (woorden.FirstOrDefault())
 		{
 			case null:
 				break;
@@ -56,7 +56,7 @@ public class Gastheer
 				Globals.aantalpuzzels = (int)getal(1);
 				Globals.aantallevels = (int)getal(2);
 				Globals.lockedpack = getal(3) != 0;
-				Globals.level = w.Length > 4 ? (int)getal(4) : 1;
+				Globals.level = woorden.Length > 4 ? (int)getal(4) : 1;
 				Globals.scherm = 0;
 				Globals.levelstring = Enumerable.Range(1, (Globals.aantalpuzzels + 35) / 36).Select(i => "Level " + i).ToArray();
 				break;
@@ -102,7 +102,7 @@ public class Gastheer
 				Volg((int)((getal(3) + 1) * 60), () => "particles emitted " + blokje().particle.particleEmitter.particleCount);
 				break;
 			default:
-				uit.WriteLine("unknown command: " + w[0]);
+				uit.WriteLine("unknown command: " + woorden[0]);
 				break;
 		}
 	}
